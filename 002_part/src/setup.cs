@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class setup : MonoBehaviour
+{
+
+    public virtual void Awake ()
+    {
+        // Survives scene loads, so the slot choices set below carry over.
+        DontDestroyOnLoad(gameObject);
+        gTurn = 0;
+        p1set = 1;
+        p2set = 2;
+        p3set = 0;
+        p4set = 0;
+    }
+
+    public virtual void Start ()
+    {
+        Resources.UnloadUnusedAssets();
+    }
+
+    /// <summary>
+    /// Keeps the result in 0..2: 2+1 wraps to 0, and 0-1 wraps to 2.
+    /// </summary>
+    public virtual int SelectPlayer ( int a, int b )
+    {
+        a = a + b;
+
+        if (a > 2)
+            a = 0;
+
+        if (a < 0)
+            a = 2;
+
+        return a;
+    }
+
+    public virtual void Main ()
+    {
+    }
+
+    public setup () {}
+}
