@@ -56,7 +56,7 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			Camera camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
+			camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 			if(camera != null)
 			{
 				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);

@@ -4,6 +4,11 @@ using UnityEngine;
 [Serializable]
 public partial class setup : MonoBehaviour
 {
+    public int p1set;
+    public int p2set;
+    public int p3set;
+    public int p4set;
+    public int gTurn;
 
     public virtual void Awake ()
     {

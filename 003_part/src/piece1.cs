@@ -84,7 +84,7 @@ public class piece1 : MonoBehaviour {
 
 		// Clicks count only in select mode with no winner, and only for the piece owner whose turn
 		// it is and who is human.
-		if(game.gameMode == Mode.select && game.winner == 0){
+		if(game.gameMode == (int)Mode.select && game.winner == 0){
 
 			// player 1
 			if (this.gameObject.tag == "P1"){
@@ -177,7 +177,7 @@ public class piece1 : MonoBehaviour {
 						// losing the turn.
 						moving = false;
 						
-						game.gameMode = Mode.dice ;//throw dice
+						game.gameMode = (int)Mode.dice ;//throw dice
 				
 						cpuScript.isThrow = false;
 						cpuScript.isSelect = false;
@@ -292,7 +292,7 @@ public class piece1 : MonoBehaviour {
 		cpuScript.isThrow = false;
 		cpuScript.isSelect = false;
 
-		game.gameMode = Mode.dice ;//throw dice
+		game.gameMode = (int)Mode.dice ;//throw dice
 
 		game.throwNo = 1;
 	}
@@ -342,7 +342,7 @@ public class piece1 : MonoBehaviour {
 			cField = l;
 
 			// Move mode blocks further clicks, since OnMouseUp reacts only in select mode.
-			game.gameMode = Mode.move ; // switch to move mode
+			game.gameMode = (int)Mode.move ; // switch to move mode
 			moving = true;
 	}
 
@@ -633,7 +633,7 @@ public class piece1 : MonoBehaviour {
 
 			game.throwNo = 1;
 						
-			game.gameMode = Mode.dice ;//throw dice
+			game.gameMode = (int)Mode.dice ;//throw dice
 			
 			cpuScript.isThrow = false;
 			cpuScript.isSelect = false;
@@ -674,7 +674,7 @@ public class piece1 : MonoBehaviour {
 		}
 
 		//enable dice
-		game.gameMode = Mode.dice ;//throw dice
+		game.gameMode = (int)Mode.dice ;//throw dice
 		cpuScript.isThrow = false;
 		cpuScript.isSelect = false;
 
