@@ -77,9 +77,14 @@ public static class Host
 		foreach (GameObject go in Engine.Active())
 			if ((go.name == name || go.tag == name) && --k == 0) return ScreenPoint(go);
 		foreach (KeyValuePair<string, Rect> b in Engine.GuiButtons)
-			if (b.Key == name && --k == 0)
-				return new Vector3(b.Value.x + b.Value.width / 2, Screen.height - (b.Value.y + b.Value.height / 2), 0);
+			if (b.Key == name && --k == 0) return Centre(b.Value);
 		return null;
+	}
+
+	/// <summary>An IMGUI rect's centre as a screen point, from the bottom left.</summary>
+	static Vector3 Centre (Rect r)
+	{
+		return new Vector3(r.x + r.width / 2, Screen.height - (r.y + r.height / 2), 0);
 	}
 
 	static Vector3 ScreenPoint (GameObject go)
@@ -109,7 +114,7 @@ public static class Host
 			s.Append("\n");
 		}
 		foreach (KeyValuePair<string, Rect> b in Engine.GuiButtons)
-			s.AppendFormat(CultureInfo.InvariantCulture, "  button {0} at {1:0},{2:0}\n", b.Key, b.Value.x + b.Value.width / 2, Screen.height - (b.Value.y + b.Value.height / 2));
+			s.AppendFormat(CultureInfo.InvariantCulture, "  button {0} at {1:0},{2:0}\n", b.Key, Centre(b.Value).x, Centre(b.Value).y);
 		GameObject setupObj = GameObject.Find("setup");
 		if (Engine.Scene == "Setup" && setupObj != null)
 		{

@@ -17,12 +17,12 @@ public class RulesTests
 		Match();
 		piece1 p2 = Play.Pieces(2)[0];
 		Assert.Equal(30, p2.GetTargetField(24, 2));
-		Assert.Equal(3, p2.GetTargetField(52, 3));
+		Assert.Equal(1, p2.GetTargetField(51, 2));
 		Assert.Equal(53, Play.Pieces(1)[0].GetTargetField(52, 1));
-		p2.cField = 22;
+		p2.cField = 50;
 		game.diceNo = 6;
 		p2.CreateMoveList();
-		Assert.Equal(new object[] { 23, 24, 29, 30, 31, 32 }, p2.FL.ToArray());
+		Assert.Equal(new object[] { 51, 52, 1, 2, 3, 4 }, p2.FL.ToArray());
 	}
 
 	[Fact]

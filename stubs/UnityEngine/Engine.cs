@@ -251,7 +251,7 @@ namespace UnityEngine
 		/// <summary>Calls a script's message method if it has one; an exception is logged and the frame goes on, as in the engine.</summary>
 		internal static void Call (MonoBehaviour b, string name)
 		{
-			if (b.gameObject == null || b.gameObject.destroyed || !b.gameObject.activeInHierarchy) return;
+			if (b.gameObject.destroyed || !b.gameObject.activeInHierarchy) return;
 			string key = b.GetType().FullName + "." + name;
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m))

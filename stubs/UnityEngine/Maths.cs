@@ -61,11 +61,6 @@ namespace UnityEngine
 		{
 			return (a - b).magnitude;
 		}
-
-		public override string ToString ()
-		{
-			return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
-		}
 	}
 
 	public struct Quaternion
@@ -216,7 +211,5 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform;
-		public Vector3 point;
-		public float distance;
 	}
 }

@@ -40,12 +40,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component
-	{
-	}
-
 	/// <summary>A box of size around center, both in the object's own axes.</summary>
-	public class BoxCollider : Collider
+	public class BoxCollider : Component
 	{
 		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
@@ -81,8 +77,6 @@ namespace UnityEngine
 				if (near > far || (hitInfo.transform != null && near >= nearest)) continue;
 				nearest = near;
 				hitInfo.transform = go.transform;
-				hitInfo.distance = near;
-				hitInfo.point = ray.origin + ray.direction * near;
 			}
 			return hitInfo.transform != null;
 		}
