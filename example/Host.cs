@@ -10,8 +10,6 @@ using UnityEngine;
 /// </summary>
 public static class Host
 {
-	static readonly Vector3 Away = new Vector3(-1000, -1000, 0);
-
 	/// <summary>A fresh start of the program: the scenes registered and "Setup" loaded.</summary>
 	public static void Start ()
 	{
@@ -62,7 +60,7 @@ public static class Host
 		Engine.Frame();
 		Engine.Frame(down: true);
 		Engine.Frame(up: true);
-		Engine.Pointer = Away;
+		Engine.Pointer = Engine.Away;
 		Engine.Frame();
 	}
 
@@ -114,7 +112,10 @@ public static class Host
 			s.Append("\n");
 		}
 		foreach (KeyValuePair<string, Rect> b in Engine.GuiButtons)
-			s.AppendFormat(CultureInfo.InvariantCulture, "  button {0} at {1:0},{2:0}\n", b.Key, Centre(b.Value).x, Centre(b.Value).y);
+		{
+			Vector3 c = Centre(b.Value);
+			s.AppendFormat(CultureInfo.InvariantCulture, "  button {0} at {1:0},{2:0}\n", b.Key, c.x, c.y);
+		}
 		GameObject setupObj = GameObject.Find("setup");
 		if (Engine.Scene == "Setup" && setupObj != null)
 		{

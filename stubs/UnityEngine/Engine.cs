@@ -16,8 +16,10 @@ namespace UnityEngine
 		public const int Width = 800, Height = 550;
 		public static string Scene;
 		public static bool QuitRequested;
+		/// <summary>Where the pointer rests when no finger is on the screen.</summary>
+		public static readonly Vector3 Away = new Vector3(-1000, -1000, 0);
 		/// <summary>Where the pointer is, in screen pixels from the bottom left.</summary>
-		public static Vector3 Pointer = new Vector3(-1000, -1000, 0);
+		public static Vector3 Pointer = Away;
 		/// <summary>The IMGUI buttons drawn in the last frame: style and rect in screen pixels from the top left.</summary>
 		public static readonly List<KeyValuePair<string, Rect>> GuiButtons = new List<KeyValuePair<string, Rect>>();
 
@@ -82,7 +84,7 @@ namespace UnityEngine
 			pressTarget = null;
 			QuitRequested = false;
 			time = 0;
-			Pointer = new Vector3(-1000, -1000, 0);
+			Pointer = Away;
 		}
 
 		/// <summary>Every object not kept goes, then the named scene is built and woken.</summary>
