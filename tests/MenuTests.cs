@@ -50,6 +50,11 @@ public class MenuTests
 		Play.Do("tap OffBut1", "tap OffBut2");
 		Assert.Equal(new[] { "sound: menu" }, Play.Do("tap ButPlay"));
 		Assert.Equal("Setup", Engine.Scene);
+		// After one match and back to the menu, too.
+		Play.ToMatch();
+		Play.Do("tap MyMenu", "tap Hintyes", "tap OffBut1", "tap OffBut2");
+		Assert.Equal(new[] { "sound: menu" }, Play.Do("tap ButPlay"));
+		Assert.Equal("Setup", Engine.Scene);
 	}
 
 	[Fact]

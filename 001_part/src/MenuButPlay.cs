@@ -86,7 +86,8 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 						GameObject gmobj = GameObject.Find("setup");
 						setup sp = (setup)gmobj.GetComponent("setup");
 						// The first seat not set to off takes the first turn. If all four are off,
-						// gTurn is not set here, so nothing loads unless it is already above 0.
+						// gTurn stays 0, so nothing loads.
+						sp.gTurn = 0;
 						if(sp.p1set>0)
 						{
 							sp.gTurn = 1;
