@@ -82,6 +82,8 @@ public class MenuTests
 		Assert.True(next.enabled);
 		Assert.Null(GameObject.Find("Hint"));
 		Assert.Empty(Play.Do("tap Page3"));
+		// A release past the pages' edge, where the ray hits nothing, leaves NextBut usable.
+		Assert.Empty(Play.Do("tap 900 600"));
 		Assert.Equal("helps", Engine.Scene);
 		Assert.Equal(new[] { "sound: menu", "scene: Ludo" }, Play.Do("tap NextBut"));
 	}

@@ -127,9 +127,8 @@ public class HelpChess : UnityEngine.MonoBehaviour
 							return;
 						}
 					}
-				}else{
-					// curdisplay can run past the last index, but pages only change while it is in
-					// range.
+				}else if(curdisplay<(BgObj.Length-1)){
+					// curdisplay stops at the last index, so the button there stays usable.
 					curdisplay ++;
 					if(curdisplay<BgObj.Length)
 					{
