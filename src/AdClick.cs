@@ -13,7 +13,7 @@ public class AdClick : MonoBehaviour {
 	private int NextIndex = -1;
 	bool bComplete = false;
 	
-	private RaycastHit hitt=new RaycastHit();
+	private RaycastHit hit=new RaycastHit();
 	
 	private float LongTime = 20f;
 	// Use this for initialization
@@ -108,8 +108,8 @@ public class AdClick : MonoBehaviour {
 			{
 				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
 				// Only colliders on layer 10 count as taps.
-				Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
-				if(null != hitt.transform && hitt.transform.gameObject == this.gameObject)
+				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
+				if(null != hit.transform && hit.transform.gameObject == this.gameObject)
 				{
 					exSprite esp = (exSprite)this.GetComponent(typeof(exSprite));
 					if(esp.scale.x<1.1f)
@@ -129,8 +129,8 @@ public class AdClick : MonoBehaviour {
 			if(camera != null)
 			{
 				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
-				Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
-				if(null != hitt.transform && hitt.transform.gameObject == this.gameObject)
+				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
+				if(null != hit.transform && hit.transform.gameObject == this.gameObject)
 				{
 					// Opens the ad that is on screen, not the one being prefetched.
 					string adurl = mad.AdList[AdIndex].adurl;

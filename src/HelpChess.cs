@@ -14,7 +14,7 @@ public class HelpChess : UnityEngine.MonoBehaviour
 	public string clickname = string.Empty;
 	private int curdisplay;
 	private MeshRenderer mr;
-	private RaycastHit hitt;
+	private RaycastHit hit;
 	public GameObject ParObj;
 	private playsound ps;
 	
@@ -60,12 +60,12 @@ public class HelpChess : UnityEngine.MonoBehaviour
 		if(camera != null)
 		{
 			Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
-			Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
+			Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 			// The pressed look only shows on the last page, the only one where the button is
 			// visible.
-			if (null != hitt.transform && hitt.transform.gameObject == this.gameObject && curdisplay == (BgObj.Length-1))
+			if (null != hit.transform && hit.transform.gameObject == this.gameObject && curdisplay == (BgObj.Length-1))
 			{
-				clickname = hitt.transform.gameObject.name;
+				clickname = hit.transform.gameObject.name;
 				exSprite esp = (exSprite)this.GetComponent(typeof(exSprite));
 				
 				
@@ -97,11 +97,11 @@ public class HelpChess : UnityEngine.MonoBehaviour
 			if(camera != null)
 			{
 				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
-				Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
+				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 				// Once the last page is shown, taps away from the button do nothing.
-				if(null != hitt.transform && curdisplay==(BgObj.Length-1))
+				if(null != hit.transform && curdisplay==(BgObj.Length-1))
 				{
-					if (hitt.transform.gameObject == this.gameObject)
+					if (hit.transform.gameObject == this.gameObject)
 					{
 						exSprite esp = (exSprite)this.GetComponent(typeof(exSprite));
 						if(upName.Length>0)
@@ -115,12 +115,12 @@ public class HelpChess : UnityEngine.MonoBehaviour
 						
 						// The release must be on the same object the pointer was over on the frame
 						// before, so a drag onto the button does not count.
-						if(clickname != hitt.transform.gameObject.name)
+						if(clickname != hit.transform.gameObject.name)
 						{
 							return;
 						}
 						
-						if(hitt.transform.gameObject.name.IndexOf("NextBut")>=0)
+						if(hit.transform.gameObject.name.IndexOf("NextBut")>=0)
 						{
 							ps.playmenuogg();
 							Application.LoadLevel("Ludo");

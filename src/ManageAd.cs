@@ -31,7 +31,7 @@ public class ManageAd : UnityEngine.MonoBehaviour
 			"bmx_monkey"
 		};
 		
-		private string LoaclDestUrl ="http://www.gamepromo.example/unity/from_gamead.php?";
+		private string LocalDestUrl ="http://www.gamepromo.example/unity/from_gamead.php?";
 		private int DisplayIndex = -1;
 		// Methods
 		public class AdData
@@ -51,7 +51,7 @@ public class ManageAd : UnityEngine.MonoBehaviour
 				AdData tmpad = new AdData();
 				tmpad.name = DestArray[i];
 				tmpad.picurl = string.Empty;
-				tmpad.adurl = LoaclDestUrl+"srcid="+srcid+"&destid="+tmpad.name;
+				tmpad.adurl = LocalDestUrl+"srcid="+srcid+"&destid="+tmpad.name;
 				tmpad.localtex = LocalTex[i];
 				tmpad.adtex = null;
 				tmpad.bDisplay = true;

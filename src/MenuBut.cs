@@ -20,7 +20,7 @@ public class MenuBut : UnityEngine.MonoBehaviour
 	private int pSet;
 	public GameObject SetObj;
 	private setup sp;
-	private RaycastHit hitt;
+	private RaycastHit hit;
 	
 	// Methods
 	
@@ -113,10 +113,10 @@ public class MenuBut : UnityEngine.MonoBehaviour
 		if(camera != null)
 		{
 			Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
-			Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
-			if (null != hitt.transform && hitt.transform.gameObject == this.gameObject)
+			Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
+			if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 			{
-				clickname = hitt.transform.gameObject.name;
+				clickname = hit.transform.gameObject.name;
 				exSprite esp = (exSprite)this.GetComponent(typeof(exSprite));
 				
 				
@@ -149,8 +149,8 @@ public class MenuBut : UnityEngine.MonoBehaviour
 			if(camera != null)
 			{
 				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
-				Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
-				if (null != hitt.transform && hitt.transform.gameObject == this.gameObject)
+				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
+				if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 				{
 					exSprite esp = (exSprite)this.GetComponent(typeof(exSprite));
 					if(upName.Length>0)
@@ -164,23 +164,23 @@ public class MenuBut : UnityEngine.MonoBehaviour
 					
 					// The release counts only if the pointer was on this button on the frame
 					// before.
-					if(clickname != hitt.transform.gameObject.name)
+					if(clickname != hit.transform.gameObject.name)
 					{
 						return;
 					}
 					
 					// The object name, not PButtonType, decides the value stored for the seat.
-					if(hitt.transform.gameObject.name.IndexOf("PlayerBut")>=0)
+					if(hit.transform.gameObject.name.IndexOf("PlayerBut")>=0)
 					{
 						NowName = downName;
 						SetSet(PButtonType,1);
 					}
-					else if(hitt.transform.gameObject.name.IndexOf("ComputerBut")>=0)
+					else if(hit.transform.gameObject.name.IndexOf("ComputerBut")>=0)
 					{
 						NowName = downName;
 						SetSet(PButtonType,2);
 					}
-					else if(hitt.transform.gameObject.name.IndexOf("OffBut")>=0)
+					else if(hit.transform.gameObject.name.IndexOf("OffBut")>=0)
 					{
 						NowName = downName;
 						SetSet(PButtonType,0);

@@ -10,7 +10,7 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 	public string downName;
 	public string upName;
 	public string clickname = string.Empty;
-	private RaycastHit hitt;
+	private RaycastHit hit;
 	private playsound ps;
 	
 	// Methods
@@ -26,10 +26,10 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 		if(camera != null)
 		{
 			Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
-			Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
-			if (null != hitt.transform && hitt.transform.gameObject == this.gameObject)
+			Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
+			if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 			{
-				clickname = hitt.transform.gameObject.name;
+				clickname = hit.transform.gameObject.name;
 				exSprite esp = (exSprite)this.GetComponent(typeof(exSprite));
 				
 				if(downName.Length>0)
@@ -60,8 +60,8 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 			if(camera != null)
 			{
 				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
-				Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 10);
-				if (null != hitt.transform && hitt.transform.gameObject == this.gameObject)
+				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
+				if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 				{
 					exSprite esp = (exSprite)this.GetComponent(typeof(exSprite));
 					if(upName.Length>0)
@@ -73,12 +73,12 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 						}
 					}
 					
-					if(clickname != hitt.transform.gameObject.name)
+					if(clickname != hit.transform.gameObject.name)
 					{
 						return;
 					}
 					
-					if(hitt.transform.gameObject.name.IndexOf("ButPlay")>=0)
+					if(hit.transform.gameObject.name.IndexOf("ButPlay")>=0)
 					{
 						
 						ps.playmenuogg();
@@ -118,20 +118,20 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 							}
 						}
 					}
-					else if(hitt.transform.gameObject.name.IndexOf("MorePlay")>=0)
+					else if(hit.transform.gameObject.name.IndexOf("MorePlay")>=0)
 					{
 						ps.playmenuogg();
 						
 						gamead gmad = (gamead)GameObject.Find("Main Camera").GetComponent(typeof(gamead));
 						gmad.CallMoreActivity();
 					}
-					else if(hitt.transform.gameObject.name.IndexOf("ExitBut")>=0)
+					else if(hit.transform.gameObject.name.IndexOf("ExitBut")>=0)
 					{
 						ps.playmenuogg();
 						gamead gmad = (gamead)GameObject.Find("Main Camera").GetComponent(typeof(gamead));
 						gmad.CallAdSplash();
 					}
-					else if(hitt.transform.gameObject.name.IndexOf("ShareBut")>=0)
+					else if(hit.transform.gameObject.name.IndexOf("ShareBut")>=0)
 					{
 						ps.playmenuogg();
 						gamead gmad = (gamead)GameObject.Find("Main Camera").GetComponent(typeof(gamead));

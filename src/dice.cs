@@ -158,9 +158,9 @@ public class dice : MonoBehaviour
 				}
 				
 				bool canmove;
-				foreach(GameObject ua in pieceList)
+				foreach(GameObject piece in pieceList)
 				{
-						canmove = ua.GetComponent<piece1>().CanIMove(drop,pIndex);
+						canmove = piece.GetComponent<piece1>().CanIMove(drop,pIndex);
 						if(canmove == true)
 						{
 								return true;

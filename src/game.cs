@@ -242,9 +242,9 @@ public class game : MonoBehaviour
 				pieceList = GameObject.FindGameObjectsWithTag(code);
 				
 				int pMode;
-				foreach(GameObject ua in pieceList)
+				foreach(GameObject piece in pieceList)
 				{
-						pMode = ua.GetComponent<piece1>().pMode;
+						pMode = piece.GetComponent<piece1>().pMode;
 						if(pMode == 1) 
 							count ++;
 				}
@@ -289,15 +289,15 @@ public class game : MonoBehaviour
 						{
 								GUI.Button(new Rect(153, 182, 493, 105), string.Empty, "HintTitle");
 								 if (GUI.Button(new Rect(183.50f, 307.50f, 199, 67), string.Empty, "Hintyes")) {
-										playsound PaPLay = null;
-										PaPLay = GameObject.Find("GameSound").GetComponent("playsound") as playsound;
+										playsound ps = null;
+										ps = GameObject.Find("GameSound").GetComponent("playsound") as playsound;
 										
 										if(MenuSelect==1)
 										{
-												PaPLay.playmenuogg();
-												gamead gam = null;
-												gam = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
-												gam.CallGameAd();
+												ps.playmenuogg();
+												gamead gmad = null;
+												gmad = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
+												gmad.CallGameAd();
 												Application.LoadLevel("Setup");
 												Destroy(gameObject);
 										}
@@ -310,7 +310,7 @@ public class game : MonoBehaviour
 										}
 										else if(MenuSelect==3)
 										{
-												PaPLay.playmenuogg();
+												ps.playmenuogg();
 												Application.LoadLevel("helps");
 										}
 								}
@@ -327,9 +327,9 @@ public class game : MonoBehaviour
 						if (GUI.Button(new Rect(330.35f, 226.20f, 139.30f, 47.60f), string.Empty, "MyMenu"))
 						{
 								menuSound();
-								gamead gam = null;
-								gam = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
-								gam.CallGameAd();
+								gamead gmad = null;
+								gmad = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
+								gmad.CallGameAd();
 								Application.LoadLevel("Setup");
 								Destroy(gameObject);
 						}

@@ -54,11 +54,11 @@ public class piece1 : MonoBehaviour {
 		// Counts empty fields between the current field and fieldLimit; the piece is treated as
 		// home only when every field ahead of it is already occupied.
 		var d = fieldLimit - cField;
-		var havoq = 0;
+		var emptyFields = 0;
 		if(d >0){for(var i= 1;i <=d;i++)
-		{if(game.f[(cField+(i))]==0){havoq = havoq + 1;}}}
+		{if(game.f[(cField+(i))]==0){emptyFields = emptyFields + 1;}}}
 
-		if(havoq ==0){
+		if(emptyFields ==0){
 			pMode = 2;
 			gameScript.Piece1Win();
 
@@ -209,18 +209,18 @@ public class piece1 : MonoBehaviour {
 		if(game.diceNo == 6 && pMode == 0 && game.f[sField] != game.turn){
 
 			//put a start piece base
-			var fff=game.turn;
+			var player=game.turn;
 			// The start field tag per player is fixed: 1, 15, 29 or 43. Any other turn value
 			// leaves pos at the zero vector.
 			Vector3 pos = default(Vector3);
 
-			if(fff ==1)
+			if(player ==1)
 			pos = GameObject.FindWithTag("1").transform.position;
-		   else if (fff == 2)
+		   else if (player == 2)
 		   pos = GameObject.FindWithTag("15").transform.position;
-		   else if (fff == 3)
+		   else if (player == 3)
 		   pos = GameObject.FindWithTag("29").transform.position;
-		   else if (fff == 4)
+		   else if (player == 4)
 		   pos = GameObject.FindWithTag("43").transform.position;
 
 		   transform.position = pos;
@@ -312,24 +312,24 @@ public class piece1 : MonoBehaviour {
 			{
 				
 				
-				var p = GameObject.FindWithTag(FL[i].ToString()).transform.position;
-				moveList.Add(p);
+				var fieldPos = GameObject.FindWithTag(FL[i].ToString()).transform.position;
+				moveList.Add(fieldPos);
 			
 			}
 		
 		}
 			
-			int l;
-			l = (int)FL[FL.Count - 1];
+			int lastField;
+			lastField = (int)FL[FL.Count - 1];
 
 			// The last field in FL is the landing field. An opponent there is recorded in toEatP
 			// and toEatF and captured once the animation ends.
-			if(game.f[l] != 0 && game.f[l] != game.turn) // if the target field has piece and not same player
+			if(game.f[lastField] != 0 && game.f[lastField] != game.turn) // if the target field has piece and not same player
 			{
-				toEatP = game.f[l];
-				toEatF = l;
-				var j = GameObject.FindWithTag(l.ToString()).transform.position;
-				moveList.Add(j);
+				toEatP = game.f[lastField];
+				toEatF = lastField;
+				var lastPos = GameObject.FindWithTag(lastField.ToString()).transform.position;
+				moveList.Add(lastPos);
 			}
 
 
@@ -338,8 +338,8 @@ public class piece1 : MonoBehaviour {
 			// The board table is updated before the animation starts, so other checks already see
 			// the piece on its target.
 			game.f[cField] = 0;
-			game.f[l]= game.turn;
-			cField = l;
+			game.f[lastField]= game.turn;
+			cField = lastField;
 
 			// Move mode blocks further clicks, since OnMouseUp reacts only in select mode.
 			game.gameMode = (int)Mode.move ; // switch to move mode
@@ -406,7 +406,7 @@ public class piece1 : MonoBehaviour {
 
 		int f; // target field number
 
-		bool pos;
+		bool canMove;
 
 		if(pMode == 0 ) // base mode
 		{
@@ -429,10 +429,10 @@ public class piece1 : MonoBehaviour {
 			if(!nearHome) // if piece not near end threshold
 			{
 				
-				var eee = GetTargetField(cField, game.diceNo);
+				var targetField = GetTargetField(cField, game.diceNo);
 				// An own piece on the target blocks the move; an empty field or an opponent allows
 				// it.
-				pos = (game.f[eee] == p) ? false : true;
+				canMove = (game.f[targetField] == p) ? false : true;
 				
 				
 			}
@@ -440,13 +440,13 @@ public class piece1 : MonoBehaviour {
 			{
 				
 				if(f <= fieldLimit) //if move within limit
-					pos = (game.f[f] == p) ? false : true;
+					canMove = (game.f[f] == p) ? false : true;
 				
 				else
-					pos = false;
+					canMove = false;
 			}
 			
-			return pos;
+			return canMove;
 		}
 		
 		
@@ -514,23 +514,23 @@ public class piece1 : MonoBehaviour {
 	public virtual void  EatPiece (int player, int field) {
 		
 
-			string d = null;
+			string pieceTag = null;
 			
 			switch(player)
 			{
 				
 			case 1: //player 1
 				
-				d = "P1";
+				pieceTag = "P1";
 				break;
 			case 2 : //player 2
-				d = "P2";
+				pieceTag = "P2";
 				break;
 			case 3 : // player 3
-				d = "P3";
+				pieceTag = "P3";
 				break;
 			case 4:// player 4
-				d = "P4";
+				pieceTag = "P4";
 				break;
 				
 				
@@ -539,20 +539,20 @@ public class piece1 : MonoBehaviour {
 				
 			}
 			
-			GameObject[] b1 = null;
-			// d stays null for a player outside 1–4.
-			b1 =  GameObject.FindGameObjectsWithTag(d);
+			GameObject[] pieces = null;
+			// pieceTag stays null for a player outside 1–4.
+			pieces =  GameObject.FindGameObjectsWithTag(pieceTag);
 			
 			
-			foreach (GameObject target in b1)
+			foreach (GameObject target in pieces)
 			{
-				var n = 0;
+				var pieceField = 0;
 				
-				n = target.GetComponent<piece1>().cField;
+				pieceField = target.GetComponent<piece1>().cField;
 				
 				// Only the first piece found on that field is sent back, since the loop breaks
 				// after it.
-				if(n == field )//if its the piece that need to be kill
+				if(pieceField == field )//if its the piece that need to be kill
 				{
 					//core
 					target.GetComponent<piece1>().cField = 0;
@@ -575,28 +575,28 @@ public class piece1 : MonoBehaviour {
 					}
 					
 					//move to base
-					var g = 0; //put to base position
-					string e = null;
+					var baseSlot = 0; //put to base position
+					string baseName = null;
 					
 					// baseField indexes the owner's base slot list, so each piece returns to its
 					// own slot.
-					g = target.GetComponent<piece1>().baseField;
+					baseSlot = target.GetComponent<piece1>().baseField;
 					
 					switch(player)
 					{
 						
 					case 1: //player 1
 						
-						e = gameScript.p1base[g];
+						baseName = gameScript.p1base[baseSlot];
 						break;
 					case 2 : //player 2
-						e = gameScript.p2base[g];
+						baseName = gameScript.p2base[baseSlot];
 						break;
 					case 3 : // player 3
-						e = gameScript.p3base[g];
+						baseName = gameScript.p3base[baseSlot];
 						break;
 					case 4:// player 4
-						e = gameScript.p4base[g];
+						baseName = gameScript.p4base[baseSlot];
 						break;
 						
 						
@@ -605,9 +605,9 @@ public class piece1 : MonoBehaviour {
 						
 					}
 					
-					var vv  = GameObject.Find(e).transform.position;
+					var basePos  = GameObject.Find(baseName).transform.position;
 					
-					target.transform.position = vv;
+					target.transform.position = basePos;
 					
 					
 					toEatP = 0;
@@ -685,23 +685,23 @@ public class piece1 : MonoBehaviour {
 	
 		var pCount = 0;
 
-		string d = null;
+		string pieceTag = null;
 
 		switch(player)
 		{
 			
 		case 1: //player 1
 			
-			d = "P1";
+			pieceTag = "P1";
 			break;
 		case 2 : //player 2
-			d = "P2";
+			pieceTag = "P2";
 			break;
 		case 3 : // player 3
-			d = "P3";
+			pieceTag = "P3";
 			break;
 		case 4:// player 4
-			d = "P4";
+			pieceTag = "P4";
 			break;
 			
 			
@@ -710,17 +710,17 @@ public class piece1 : MonoBehaviour {
 			
 		}
 
-		GameObject[] pp = null;
+		GameObject[] pieces = null;
 
-		pp =  GameObject.FindGameObjectsWithTag(d);
+		pieces =  GameObject.FindGameObjectsWithTag(pieceTag);
 
-		foreach (GameObject target in pp)
+		foreach (GameObject target in pieces)
 		{
-			var m = 0;
+			var mode = 0;
 
-			m = target.GetComponent<piece1>().pMode;
+			mode = target.GetComponent<piece1>().pMode;
 
-			if(m == 1)
+			if(mode == 1)
 			{
 			pCount = pCount +1;
 			}
@@ -745,20 +745,20 @@ public class piece1 : MonoBehaviour {
 
 		int p = 0;
 
-		GameObject[] b = null;
+		GameObject[] pieces = null;
 
 		switch (game.turn)
 		{
-		case 1 : b =  GameObject.FindGameObjectsWithTag("P1");
+		case 1 : pieces =  GameObject.FindGameObjectsWithTag("P1");
 			p = 1;
 			break;
-		case 2:  b =  GameObject.FindGameObjectsWithTag("P2");
+		case 2:  pieces =  GameObject.FindGameObjectsWithTag("P2");
 			p = 2;
 			break;
-		case 3 : b =  GameObject.FindGameObjectsWithTag("P3");
+		case 3 : pieces =  GameObject.FindGameObjectsWithTag("P3");
 			p = 3;
 			break;
-		case 4 : b =  GameObject.FindGameObjectsWithTag("P4");
+		case 4 : pieces =  GameObject.FindGameObjectsWithTag("P4");
 			p = 4;
 			break;
 		default : break;
@@ -770,7 +770,7 @@ public class piece1 : MonoBehaviour {
 		moveCheck = false;
 		
 		
-		foreach (GameObject target in b)
+		foreach (GameObject target in pieces)
 		{
 			// Returns true at the first piece of the current player that can move with the current
 			// dice value.
