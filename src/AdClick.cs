@@ -28,7 +28,7 @@ public class AdClick : MonoBehaviour {
 			// the full 20.
 			StartTime = Time.fixedTime - LongTime + 5.0f;
 			AdIndex = mad.GetExistDisplay();
-			renderer.material.mainTexture = (Texture)(mad.AdList[AdIndex].localtex);
+			renderer.material.mainTexture = mad.AdList[AdIndex].localtex;
 			NextIndex = mad.GetNextAd();
 			bComplete = false;
 			// The next ad's picture is fetched ahead so the swap can happen without waiting.
@@ -56,9 +56,8 @@ public class AdClick : MonoBehaviour {
 		if(mad.AdList[index].picurl.Length>0) {
 			if(mad.AdList[index].adtex == null)
 			{
-				WWW www = null;
 				Debug.Log("Begin Download"+mad.AdList[index].name);
-				www = new WWW(mad.AdList[index].picurl);
+				WWW www = new WWW(mad.AdList[index].picurl);
 				yield return www;
 				// On failure adtex stays null; Update then keeps the current picture and just
 				// picks another ad.
@@ -90,7 +89,7 @@ public class AdClick : MonoBehaviour {
 		if(StartTime+LongTime < Time.fixedTime && bComplete){
 			if(mad.AdList[NextIndex].adtex!=null)
 			{
-				renderer.material.mainTexture = (Texture)(mad.AdList[NextIndex].adtex);
+				renderer.material.mainTexture = mad.AdList[NextIndex].adtex;
 				AdIndex = NextIndex;
 				StartTime = Time.fixedTime;
 			}
@@ -106,7 +105,7 @@ public class AdClick : MonoBehaviour {
 			Camera camera = (Camera)GameObject.Find("Cam").GetComponent(typeof(Camera));
 			if(camera != null)
 			{
-				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+				Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 				// Only colliders on layer 10 count as taps.
 				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 				if(null != hit.transform && hit.transform.gameObject == this.gameObject)
@@ -128,7 +127,7 @@ public class AdClick : MonoBehaviour {
 			Camera camera = (Camera)GameObject.Find("Cam").GetComponent(typeof(Camera));
 			if(camera != null)
 			{
-				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+				Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 				if(null != hit.transform && hit.transform.gameObject == this.gameObject)
 				{

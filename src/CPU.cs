@@ -79,8 +79,7 @@ public class CPU : MonoBehaviour
 		/// </summary>
 		public virtual void  SelectPiece ()
 		{
-				int[] scoreList = null;
-				scoreList = new int[4];
+				int[] scoreList = new int[4];
 				int newScore;
 				int highScore = 0;
 				int bestPiece = 0;
@@ -186,9 +185,8 @@ public class CPU : MonoBehaviour
 				bool InHouse;
 				
 				int nField;
-				piece1 pScript = null;
 				
-				pScript = piece.GetComponent<piece1>();
+				piece1 pScript = piece.GetComponent<piece1>();
 				pMode = pScript.pMode;
 				
 				if(pMode == 2)

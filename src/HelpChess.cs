@@ -59,7 +59,7 @@ public class HelpChess : UnityEngine.MonoBehaviour
 		Camera camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 		if(camera != null)
 		{
-			Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+			Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 			Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 			// The pressed look only shows on the last page, the only one where the button is
 			// visible.
@@ -96,7 +96,7 @@ public class HelpChess : UnityEngine.MonoBehaviour
 			camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 			if(camera != null)
 			{
-				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+				Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 				// Once the last page is shown, taps away from the button do nothing.
 				if(null != hit.transform && curdisplay==(BgObj.Length-1))

@@ -131,9 +131,7 @@ public class ManageAd : UnityEngine.MonoBehaviour
 		
 		private System.Collections.IEnumerator ParseXml ()
 		{
-			WWW www = null;
-				
-			www = new WWW("http://gamead.gamepromo.example/web_ad/ad.xml");
+			WWW www = new WWW("http://gamead.gamepromo.example/web_ad/ad.xml");
 			yield return www;
 			
 			if(www.error != null)

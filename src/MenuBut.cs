@@ -112,7 +112,7 @@ public class MenuBut : UnityEngine.MonoBehaviour
 		Camera camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 		if(camera != null)
 		{
-			Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+			Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 			Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 			if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 			{
@@ -148,7 +148,7 @@ public class MenuBut : UnityEngine.MonoBehaviour
 			camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 			if(camera != null)
 			{
-				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+				Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 				if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 				{

@@ -25,7 +25,7 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 		Camera camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 		if(camera != null)
 		{
-			Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+			Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 			Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 			if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 			{
@@ -59,7 +59,7 @@ public class MenuButPlay : UnityEngine.MonoBehaviour
 			camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 			if(camera != null)
 			{
-				Ray ray = (Ray)camera.ScreenPointToRay (Input.mousePosition);
+				Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 				Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
 				if (null != hit.transform && hit.transform.gameObject == this.gameObject)
 				{

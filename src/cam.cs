@@ -15,8 +15,7 @@ public class cam : MonoBehaviour
 		public virtual void  Start ()
 		{
 				target = null;
-				GameObject go = null;
-				go = GameObject.Find("GameSound");
+				GameObject go = GameObject.Find("GameSound");
 				go.transform.rotation = transform.rotation;
 				go.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 		}

@@ -21,9 +21,7 @@ public class dice : MonoBehaviour
 		
 		public virtual void  Update ()
 		{
-				bool mc = true;
-				
-				if (count == mc){
+				if (count){
 						// The counter grows by 10 per second, so the spin lasts about one second
 						// before SetDice.
 						counter += 10 * Time.deltaTime;

@@ -64,8 +64,7 @@ public class game : MonoBehaviour
 		
 		public virtual void  Awake ()
 		{
-				setup setupScript = null;
-				setupScript = GameObject.Find("setup").GetComponent("setup") as setup;
+				setup setupScript = GameObject.Find("setup").GetComponent("setup") as setup;
 				players[1] = setupScript.p1set;
 				players[2] = setupScript.p2set;
 				players[3] = setupScript.p3set;
@@ -78,8 +77,7 @@ public class game : MonoBehaviour
 		
 		public virtual void  ResetData ()
 		{
-				setup setupScript = null;
-				setupScript = GameObject.Find("setup").GetComponent("setup") as setup;
+				setup setupScript = GameObject.Find("setup").GetComponent("setup") as setup;
 				players[1] = setupScript.p1set;
 				players[2] = setupScript.p2set;
 				players[3] = setupScript.p3set;
@@ -99,8 +97,6 @@ public class game : MonoBehaviour
 				game.gameMode = 4;
 				cpuScript.isThrow = false;
 				cpuScript.isSelect = false;
-				GameObject go = null;
-				go = GameObject.Find("setup");
 				MenuSelect = 0;
 		}
 		
@@ -121,8 +117,6 @@ public class game : MonoBehaviour
 						p1pieces = new GameObject[4];
 						for(i=1;i<=4;i++)
 						{
-								newPosition = new Vector3(0,0,0);
-								newObject = null;
 								// The base name arrays are read at indices 1..4, while pieces are
 								// stored at 0..3. Each piece's baseField keeps the 1-based slot.
 								newPosition = GameObject.Find(p1base[i]).transform.position;
@@ -238,8 +232,7 @@ public class game : MonoBehaviour
 								break;
 				}
 				
-				GameObject[] pieceList = null;
-				pieceList = GameObject.FindGameObjectsWithTag(code);
+				GameObject[] pieceList = GameObject.FindGameObjectsWithTag(code);
 				
 				int pMode;
 				foreach(GameObject piece in pieceList)
@@ -289,14 +282,12 @@ public class game : MonoBehaviour
 						{
 								GUI.Button(new Rect(153, 182, 493, 105), string.Empty, "HintTitle");
 								 if (GUI.Button(new Rect(183.50f, 307.50f, 199, 67), string.Empty, "Hintyes")) {
-										playsound ps = null;
-										ps = GameObject.Find("GameSound").GetComponent("playsound") as playsound;
+										playsound ps = GameObject.Find("GameSound").GetComponent("playsound") as playsound;
 										
 										if(MenuSelect==1)
 										{
 												ps.playmenuogg();
-												gamead gmad = null;
-												gmad = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
+												gamead gmad = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
 												gmad.CallGameAd();
 												Application.LoadLevel("Setup");
 												Destroy(gameObject);
@@ -327,8 +318,7 @@ public class game : MonoBehaviour
 						if (GUI.Button(new Rect(330.35f, 226.20f, 139.30f, 47.60f), string.Empty, "MyMenu"))
 						{
 								menuSound();
-								gamead gmad = null;
-								gmad = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
+								gamead gmad = GameObject.Find("CameraPivot").GetComponent("gamead") as gamead;
 								gmad.CallGameAd();
 								Application.LoadLevel("Setup");
 								Destroy(gameObject);

@@ -251,8 +251,6 @@ public class piece1 : MonoBehaviour {
 	//get target field where to move
 	public virtual int GetTargetField (int startField, int steps) {
 
-		var isPass = true;
-
 		var f = 0;
 		bool  had = false;
 		bool  found;
@@ -262,11 +260,9 @@ public class piece1 : MonoBehaviour {
 		for(var i =1; i <= steps; i++)
 		{
 			f = startField+(i);
-			found = false;
-
 			found = CheckField(f);
 
-			if(found == isPass) // if piece pass a skip field add 4 to move and next field check
+			if(found) // if piece pass a skip field add 4 to move and next field check
 			{
 
 				f = f + 4;
@@ -319,8 +315,7 @@ public class piece1 : MonoBehaviour {
 		
 		}
 			
-			int lastField;
-			lastField = (int)FL[FL.Count - 1];
+			int lastField = (int)FL[FL.Count - 1];
 
 			// The last field in FL is the landing field. An opponent there is recorded in toEatP
 			// and toEatF and captured once the animation ends.
@@ -349,10 +344,7 @@ public class piece1 : MonoBehaviour {
 	//create a list of fields where to move
 	public virtual void  CreateMoveList (){
 
-		var isPass = true;
-		
 		bool found;
-		found = false;
 		var f =0;
 		bool had = false;
 		
@@ -365,7 +357,7 @@ public class piece1 : MonoBehaviour {
 			
 			found = CheckField(f);
 			
-			if(found == isPass) // if piece pass a skip field add 4 to move and next field check
+			if(found) // if piece pass a skip field add 4 to move and next field check
 			{
 
 				f = f + 4;
@@ -539,16 +531,13 @@ public class piece1 : MonoBehaviour {
 				
 			}
 			
-			GameObject[] pieces = null;
 			// pieceTag stays null for a player outside 1–4.
-			pieces =  GameObject.FindGameObjectsWithTag(pieceTag);
+			GameObject[] pieces =  GameObject.FindGameObjectsWithTag(pieceTag);
 			
 			
 			foreach (GameObject target in pieces)
 			{
-				var pieceField = 0;
-				
-				pieceField = target.GetComponent<piece1>().cField;
+				var pieceField = target.GetComponent<piece1>().cField;
 				
 				// Only the first piece found on that field is sent back, since the loop breaks
 				// after it.
@@ -575,12 +564,11 @@ public class piece1 : MonoBehaviour {
 					}
 					
 					//move to base
-					var baseSlot = 0; //put to base position
 					string baseName = null;
 					
 					// baseField indexes the owner's base slot list, so each piece returns to its
 					// own slot.
-					baseSlot = target.GetComponent<piece1>().baseField;
+					var baseSlot = target.GetComponent<piece1>().baseField; //put to base position
 					
 					switch(player)
 					{
@@ -710,15 +698,11 @@ public class piece1 : MonoBehaviour {
 			
 		}
 
-		GameObject[] pieces = null;
-
-		pieces =  GameObject.FindGameObjectsWithTag(pieceTag);
+		GameObject[] pieces =  GameObject.FindGameObjectsWithTag(pieceTag);
 
 		foreach (GameObject target in pieces)
 		{
-			var mode = 0;
-
-			mode = target.GetComponent<piece1>().pMode;
+			var mode = target.GetComponent<piece1>().pMode;
 
 			if(mode == 1)
 			{

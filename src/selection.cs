@@ -32,10 +32,8 @@ public class selection : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void  Update (){
 
-		var a = game.turn ;
-
 		// A turn outside 1–4 leaves the markers unchanged.
-		switch(a){
+		switch(game.turn){
 
 		case 1: DisplayPar(1);	break;
 		case 2: DisplayPar(2);	break;
