@@ -35,11 +35,11 @@ public class CPU : MonoBehaviour
 		{
 				// Mode 4 waits for a roll and mode 3 waits for a piece choice. Both phases share
 				// one counter, which is reset to 0 after each action.
-				if(game.gameMode == 4)
+				if(game.gameMode == (int)Mode.dice)
 				{
 						if(game.winner == 0)
 						{
-								if(gameScript.players[game.turn] == 2)//cpu player
+								if(gameScript.players[game.turn] == (int)Player.cpu)//cpu player
 								{
 										if(isThrow==false)
 										{
@@ -59,7 +59,7 @@ public class CPU : MonoBehaviour
 				}
 				
 				// There is no winner check here, so a CPU seat left in mode 3 still selects.
-				if(game.gameMode == 3 && gameScript.players[game.turn] == 2 && isSelect == false)
+				if(game.gameMode == (int)Mode.select && gameScript.players[game.turn] == (int)Player.cpu && isSelect == false)
 				{
 						if( counter < selectDelay ) 
 								counter += 1 * Time.deltaTime;
@@ -87,7 +87,7 @@ public class CPU : MonoBehaviour
 				switch(game.turn)
 				{
 						case 1:
-								if(gameScript.players[1] == 2)
+								if(gameScript.players[1] == (int)Player.cpu)
 								{
 										// The score array is indexed 0..3 to match
 										// p1pieces..p4pieces, which CreatePlayers fills with
@@ -110,7 +110,7 @@ public class CPU : MonoBehaviour
 								break;
 								
 						case 2:
-								if(gameScript.players[2] == 2)
+								if(gameScript.players[2] == (int)Player.cpu)
 								{
 										for(int x = 0; x < 4; x++)
 												scoreList[x] = GetPieceScore(gameScript.p2pieces[x]);
@@ -130,7 +130,7 @@ public class CPU : MonoBehaviour
 								break;
 								
 						case 3:
-								if(gameScript.players[3] == 2)
+								if(gameScript.players[3] == (int)Player.cpu)
 								{
 										for(int x = 0; x < 4; x++)
 												scoreList[x] = GetPieceScore(gameScript.p3pieces[x]);
@@ -150,7 +150,7 @@ public class CPU : MonoBehaviour
 								break;
 								
 						case 4:
-								if(gameScript.players[4] == 2)
+								if(gameScript.players[4] == (int)Player.cpu)
 								{
 										for(int x = 0; x < 4; x++)
 												scoreList[x] = GetPieceScore(gameScript.p4pieces[x]);
@@ -189,12 +189,12 @@ public class CPU : MonoBehaviour
 				piece1 pScript = piece.GetComponent<piece1>();
 				pMode = pScript.pMode;
 				
-				if(pMode == 2)
+				if(pMode == (int)PieceMode.pack)
 						return 0;
 				
 				// A base piece scores only on a six, and only if its start field f[sField] is not
 				// already held by the same player. With newPiece at 50, such a piece scores 50.
-				if( pMode == 0 && game.diceNo == 6 )
+				if( pMode == (int)PieceMode.@base && game.diceNo == 6 )
 				{
 						nField = pScript.sField;
 						
@@ -204,12 +204,12 @@ public class CPU : MonoBehaviour
 								return 0;
 				
 				}
-				else if( pMode == 0 && game.diceNo != 6 )
+				else if( pMode == (int)PieceMode.@base && game.diceNo != 6 )
 				{
 						return 0;
 				}
 				
-				if(pMode == 1)
+				if(pMode == (int)PieceMode.ingame)
 				{
 						// The move bonus is 100. Example: canEat 80 and road 10 with roadValue 2
 						// give 100+80+20 = 200.

@@ -30,21 +30,21 @@ public class CatMan : UnityEngine.MonoBehaviour
 	public void SetType (int buttype)
 	{
 		ps.playmenuogg();
-		if(buttype == 1)
+		if(buttype == (int)Player.human)
 		{
 			MenuBut bt = (MenuBut)ComputerBut.GetComponent(typeof(MenuBut));
 			bt.UnSelect();
 			bt = (MenuBut)OffBut.GetComponent(typeof(MenuBut));
 			bt.UnSelect();
 		}
-		else if(buttype == 2)
+		else if(buttype == (int)Player.cpu)
 		{
 			MenuBut bt = (MenuBut)PlayBut.GetComponent(typeof(MenuBut));
 			bt.UnSelect();
 			bt = (MenuBut)OffBut.GetComponent(typeof(MenuBut));
 			bt.UnSelect();
 		}
-		else if(buttype == 0)
+		else if(buttype == (int)Player.off)
 		{
 			MenuBut bt = (MenuBut)PlayBut.GetComponent(typeof(MenuBut));
 			bt.UnSelect();

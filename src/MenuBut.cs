@@ -173,17 +173,17 @@ public class MenuBut : UnityEngine.MonoBehaviour
 					if(hit.transform.gameObject.name.IndexOf("PlayerBut")>=0)
 					{
 						NowName = downName;
-						SetSet(PButtonType,1);
+						SetSet(PButtonType,(int)Player.human);
 					}
 					else if(hit.transform.gameObject.name.IndexOf("ComputerBut")>=0)
 					{
 						NowName = downName;
-						SetSet(PButtonType,2);
+						SetSet(PButtonType,(int)Player.cpu);
 					}
 					else if(hit.transform.gameObject.name.IndexOf("OffBut")>=0)
 					{
 						NowName = downName;
-						SetSet(PButtonType,0);
+						SetSet(PButtonType,(int)Player.off);
 					}
 				}
 				else

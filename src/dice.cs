@@ -35,11 +35,11 @@ public class dice : MonoBehaviour
 		}
 		
 		public virtual void  OnMouseUp (){
-				if(game.gameMode == 4)
+				if(game.gameMode == (int)Mode.dice)
 				{
 						if(game.winner == 0)
 						{
-								if(gameScript.players[game.turn] == 1)//you
+								if(gameScript.players[game.turn] == (int)Player.human)//you
 								{
 										if(count == false){
 												// Random.Range with int arguments excludes the upper
@@ -102,7 +102,7 @@ public class dice : MonoBehaviour
 				canmove = CheckForMove();
 				if(canmove == true)
 				{
-						game.gameMode = 3;
+						game.gameMode = (int)Mode.select;
 						cpuScript.isSelect = false;
 				}
 				else

@@ -94,7 +94,7 @@ public class game : MonoBehaviour
 				CreatePlayers();
 				// The throw count must be set before mode 4 lets the first roll happen.
 				CheckThrowNo(game.turn);
-				game.gameMode = 4;
+				game.gameMode = (int)Mode.dice;
 				cpuScript.isThrow = false;
 				cpuScript.isSelect = false;
 				MenuSelect = 0;
@@ -112,7 +112,7 @@ public class game : MonoBehaviour
 				int i;
 				Vector3 newPosition;
 				GameObject newObject;
-				if(players[1]==1 || players[1]==2)
+				if(players[1]==(int)Player.human || players[1]==(int)Player.cpu)
 				{
 						p1pieces = new GameObject[4];
 						for(i=1;i<=4;i++)
@@ -127,7 +127,7 @@ public class game : MonoBehaviour
 						}
 				}
 				
-				if(players[2]==1 || players[2]==2)
+				if(players[2]==(int)Player.human || players[2]==(int)Player.cpu)
 				{
 						p2pieces = new GameObject[4];
 						for(i=1;i<=4;i++)
@@ -140,7 +140,7 @@ public class game : MonoBehaviour
 						}
 				}
 				
-				if(players[3]==1 || players[3]==2)
+				if(players[3]==(int)Player.human || players[3]==(int)Player.cpu)
 				{
 						p3pieces = new GameObject[4];
 						for(i=1;i<=4;i++)
@@ -153,7 +153,7 @@ public class game : MonoBehaviour
 						}
 				}
 				
-				if(players[4]==1 || players[4]==2)
+				if(players[4]==(int)Player.human || players[4]==(int)Player.cpu)
 				{
 						p4pieces = new GameObject[4];
 						for(i=1;i<=4;i++)
@@ -174,7 +174,7 @@ public class game : MonoBehaviour
 		public virtual void  ChangeMode (){
 				if(game.diceNo == 6)
 				{
-						game.gameMode = 4;
+						game.gameMode = (int)Mode.dice;
 						cpuScript.isThrow = false;
 						cpuScript.isSelect = false;
 						game.throwNo = 1;
@@ -182,7 +182,7 @@ public class game : MonoBehaviour
 				else
 				{
 						ChangePlayer();
-						game.gameMode = 4;
+						game.gameMode = (int)Mode.dice;
 						cpuScript.isThrow = false;
 						cpuScript.isSelect = false;
 				}
@@ -198,14 +198,14 @@ public class game : MonoBehaviour
 						newPlayer += i;
 						if(newPlayer > 4)
 								newPlayer -= 4;
-						if(players[newPlayer] == 1 || players[newPlayer] == 2)
+						if(players[newPlayer] == (int)Player.human || players[newPlayer] == (int)Player.cpu)
 						{
 								game.turn = newPlayer;
 								CheckThrowNo(newPlayer);
 								break;
 						}
 				}
-				game.gameMode = 4;
+				game.gameMode = (int)Mode.dice;
 				cpuScript.isThrow = false;
 				cpuScript.isSelect = false;
 		}
@@ -238,7 +238,7 @@ public class game : MonoBehaviour
 				foreach(GameObject piece in pieceList)
 				{
 						pMode = piece.GetComponent<piece1>().pMode;
-						if(pMode == 1) 
+						if(pMode == (int)PieceMode.ingame) 
 							count ++;
 				}
 				

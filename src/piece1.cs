@@ -21,7 +21,7 @@ public class piece1 : MonoBehaviour {
 	public int baseField =0;
 
 
-	public int pMode = 0; // 0-base 1-ingame 2-home
+	public int pMode = (int)PieceMode.@base; // 0-base 1-ingame 2-home
 
 	public AnimationCurve moveCurve;
 	public bool moving = false;
@@ -50,7 +50,7 @@ public class piece1 : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void  Update (){
 		// if piece can go home
-		if(nearHome == true && pMode == 1){
+		if(nearHome == true && pMode == (int)PieceMode.ingame){
 		// Counts empty fields between the current field and fieldLimit; the piece is treated as
 		// home only when every field ahead of it is already occupied.
 		var d = fieldLimit - cField;
@@ -59,7 +59,7 @@ public class piece1 : MonoBehaviour {
 		{if(game.f[(cField+(i))]==0){emptyFields = emptyFields + 1;}}}
 
 		if(emptyFields ==0){
-			pMode = 2;
+			pMode = (int)PieceMode.pack;
 			gameScript.Piece1Win();
 
 		}}
@@ -89,7 +89,7 @@ public class piece1 : MonoBehaviour {
 			// player 1
 			if (this.gameObject.tag == "P1"){
 				
-				if(game.turn == 1 && gameScript.players[1]==1) // if player 1 human
+				if(game.turn == 1 && gameScript.players[1]==(int)Player.human) // if player 1 human
 				{
 					Click(game.turn);
 				
@@ -98,7 +98,7 @@ public class piece1 : MonoBehaviour {
 			// player 2
 			else if (this.gameObject.tag == "P2"){
 				
-				if(game.turn == 2 && gameScript.players[2]==1) // player 2 is human
+				if(game.turn == 2 && gameScript.players[2]==(int)Player.human) // player 2 is human
 				{
 					Click(game.turn);
 				
@@ -107,7 +107,7 @@ public class piece1 : MonoBehaviour {
 			//player 3
 			else if (this.gameObject.tag == "P3"){
 				
-				if(game.turn == 3 && gameScript.players[3]==1)// player 3 is human
+				if(game.turn == 3 && gameScript.players[3]==(int)Player.human)// player 3 is human
 				{
 					Click(game.turn);
 				
@@ -116,7 +116,7 @@ public class piece1 : MonoBehaviour {
 			// player 4
 			else if (this.gameObject.tag == "P4"){
 				
-				if(game.turn == 4 && gameScript.players[4]==1) //player 4 is human
+				if(game.turn == 4 && gameScript.players[4]==(int)Player.human) //player 4 is human
 				{
 					Click(game.turn);
 				
@@ -133,7 +133,7 @@ public class piece1 : MonoBehaviour {
 	public virtual void  Click (int p){
 		
 		// piece is in game already
-		if(pMode == 1){
+		if(pMode == (int)PieceMode.ingame){
 
 			//if piece not near end field
 			if(!nearHome){
@@ -206,7 +206,7 @@ public class piece1 : MonoBehaviour {
 		}
 
 		//piece at start field
-		if(game.diceNo == 6 && pMode == 0 && game.f[sField] != game.turn){
+		if(game.diceNo == 6 && pMode == (int)PieceMode.@base && game.f[sField] != game.turn){
 
 			//put a start piece base
 			var player=game.turn;
@@ -226,7 +226,7 @@ public class piece1 : MonoBehaviour {
 		   transform.position = pos;
 
 
-			pMode = 1;
+			pMode = (int)PieceMode.ingame;
 
 			gameScript.walkstartSound();
 			cField = sField;
@@ -400,7 +400,7 @@ public class piece1 : MonoBehaviour {
 
 		bool canMove;
 
-		if(pMode == 0 ) // base mode
+		if(pMode == (int)PieceMode.@base ) // base mode
 		{
 			
 			if(dc == 6 && game.f[sField] != p) 
@@ -414,7 +414,7 @@ public class piece1 : MonoBehaviour {
 			
 		}
 		// game mode
-		if(pMode == 1)
+		if(pMode == (int)PieceMode.ingame)
 		{
 			f = cField + (dc); // target field number;
 			
@@ -442,7 +442,7 @@ public class piece1 : MonoBehaviour {
 		}
 		
 		
-		if(pMode == 2)// for home
+		if(pMode == (int)PieceMode.pack)// for home
 		{
 			return false;
 		}
@@ -547,14 +547,14 @@ public class piece1 : MonoBehaviour {
 					target.GetComponent<piece1>().cField = 0;
 					target.GetComponent<piece1>().road = 0 ;
 					target.GetComponent<piece1>().nearHome = false ;
-					target.GetComponent<piece1>().pMode = 0 ;
+					target.GetComponent<piece1>().pMode = (int)PieceMode.@base ;
 					
 					//sound
-					if(gameScript.players[game.turn]==1)
+					if(gameScript.players[game.turn]==(int)Player.human)
 					{
 						gameScript.eatotherSound();
 					}
-					else if(gameScript.players[player]==1)
+					else if(gameScript.players[player]==(int)Player.human)
 					{
 						gameScript.winfallSound();
 					}
@@ -704,7 +704,7 @@ public class piece1 : MonoBehaviour {
 		{
 			var mode = target.GetComponent<piece1>().pMode;
 
-			if(mode == 1)
+			if(mode == (int)PieceMode.ingame)
 			{
 			pCount = pCount +1;
 			}

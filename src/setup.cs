@@ -15,10 +15,10 @@ public partial class setup : MonoBehaviour
         // Survives scene loads, so the slot choices set below carry over.
         DontDestroyOnLoad(gameObject);
         gTurn = 0;
-        p1set = 1;
-        p2set = 2;
-        p3set = 0;
-        p4set = 0;
+        p1set = (int)Player.human;
+        p2set = (int)Player.cpu;
+        p3set = (int)Player.off;
+        p4set = (int)Player.off;
     }
 
     public virtual void Start ()
