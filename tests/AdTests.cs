@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13 and 14: the promo banner and the remote ad list, through the feed stand-in.</summary>
+/// <summary>The promo banner and the remote ad list, through the feed stand-in.</summary>
 public class AdTests
 {
 	const string Bundled = "http://www.gamepromo.example/unity/from_gamead.php?srcid=3d_ludo&destid=";

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7 to 12: the match, played from the host.</summary>
+/// <summary>The match, played from the host.</summary>
 public class MatchTests
 {
 	static Vector3 At (string name)

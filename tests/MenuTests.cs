@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 6: the menu and the tutorial, played from the host.</summary>
+/// <summary>The menu and the tutorial, played from the host.</summary>
 public class MenuTests
 {
 	[Fact]
